@@ -172,6 +172,13 @@ public class GameController : MonoBehaviour
             gameIsReady = false;
         }
 
+        // While the round runs, survival time grows and the whole seconds are shown.
+        if (!gameIsOver)
+        {
+            timeOfSurvival += Time.deltaTime;
+            TimeText.text = ((int)timeOfSurvival).ToString();
+        }
+
         // Reaching 60 seconds of survival is the win condition. gameIsOver is set here, but
         // timeOfSurvival is only reset inside LevelComplited, so that call must stay before any
         // early exit or this block fires again on the next frame.

@@ -99,7 +99,7 @@ public class SoundController : MonoBehaviour {
 				// This is skipped while the source reports it is playing, so repeated requests do
 				// not stack.
 				if(!audioSource.isPlaying){
-					audioSource.PlayOneShot(endOfDanger);
+					audioSource.PlayOneShot(flappyBird);
 				}
 				break;
 				case "teleport":
