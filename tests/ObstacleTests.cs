@@ -63,31 +63,20 @@ public class ObstacleTests : GameTest
         Assert.Equal(stopped, PositionOf(obstacle));
     }
 
-    [Fact]
-    public void Reflect_BouncesOffABorderAboutItsNormal()
+    [Theory]
+    [InlineData("Reflect_Easy", "Border 0 1", 1f, -1f)]
+    [InlineData("RandomBall_OldVersion", "Border_left", -1f, 1f)]
+    public void Bouncers_TurnBackFromABorder(string obstacle, string border, float xTurn, float yTurn)
     {
-        Do("spawn Reflect_Easy 0 0", "wait 0.1");
-        var step = StepOf("Reflect_Easy");
+        Do($"spawn {obstacle} 0 0", "wait 0.1");
+        var step = StepOf(obstacle);
 
-        Do("hit Reflect_Easy Border 0 1");
+        Do($"hit {obstacle} {border}");
 
-        var bounced = StepOf("Reflect_Easy");
-        Assert.Equal(step.x, bounced.x, 3);
-        Assert.Equal(-step.y, bounced.y, 3);
+        var bounced = StepOf(obstacle);
+        Assert.Equal(xTurn * step.x, bounced.x, 3);
+        Assert.Equal(yTurn * step.y, bounced.y, 3);
         Assert.Contains("hit", Sounds);
-    }
-
-    [Fact]
-    public void RandomBall_TurnsBackFromTheSideBorders()
-    {
-        Do("spawn RandomBall_OldVersion 0 0", "wait 0.1");
-        var step = StepOf("RandomBall_OldVersion");
-
-        Do("hit RandomBall_OldVersion Border_left");
-
-        var bounced = StepOf("RandomBall_OldVersion");
-        Assert.Equal(-step.x, bounced.x, 3);
-        Assert.Equal(step.y, bounced.y, 3);
     }
 
     [Fact]
