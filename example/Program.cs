@@ -63,7 +63,11 @@ public static class Program
                     : new[] { Convert.ChangeType(argument, parameters[0].ParameterType, CultureInfo.InvariantCulture) });
                 return true;
             case "select":
-                EventSystem.current.SetSelectedGameObject(GameObject.Find(words[1]));
+                var selected = GameObject.Find(words[1]);
+                if (selected?.GetComponent<Button>()?.interactable == false)
+                    Console.WriteLine(words[1] + " is disabled");
+                else
+                    EventSystem.current.SetSelectedGameObject(selected);
                 return true;
             case "wait":
                 int frames = (int)Math.Round(float.Parse(words[1], CultureInfo.InvariantCulture) / Frame);
@@ -105,6 +109,7 @@ public static class Program
                 }
                 Scenes.Wire(script);
                 Engine.Awake();
+                Engine.Start();
                 return true;
             case "hit":
             case "trigger":
@@ -156,6 +161,10 @@ public static class Program
         Console.WriteLine("levels open: " + string.Join(" ", game.levelButtons.Where(b => b.interactable).Select(b => b.GetComponent<Text>().text)));
         Console.WriteLine("shop: " + string.Join(" ", live.Where(o => o.activeSelf && o.name.Contains("BallBorders")).Select(o => o.name))
             + " | unknown balls " + live.Count(o => o.activeSelf && o.name.StartsWith("UnknownImages")));
+        Console.WriteLine("sprites: " + string.Join(" ", live.Select(o => (o.name, sprite: o.GetComponent<Image>()?.sprite))
+            .Where(i => i.sprite != null).Select(i => $"{i.name}={i.sprite.name}")));
+        Console.WriteLine("disabled buttons: " + string.Join(" ", live.Where(o => o.activeSelf && o.GetComponent<Button>()?.interactable == false
+            && !game.levelButtons.Any(b => b.gameObject == o)).Select(o => o.name)));
         Console.WriteLine("prefs: " + string.Join(" ", PlayerPrefs.All.Select(p => $"{p.Key}={p.Value}")));
         var sounds = live.Select(o => o.GetComponent<AudioSource>()).Where(a => a != null).ToList();
         Console.WriteLine("sounds: " + string.Join(" ", sounds.SelectMany(a => a.played).GroupBy(n => n).Select(g => g.Count() > 1 ? $"{g.Key} x{g.Count()}" : g.Key))
