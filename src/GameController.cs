@@ -90,7 +90,7 @@ public class GameController : MonoBehaviour
     private void Awake()
     {
         // Only the first controller survives scene loads, together with every UI layer it drives.
-        // A later copy destroys itself, but the rest of Awake still runs on it.
+        // A later copy destroys itself and stops there.
         if (Instance == null)
         {
             Instance = this;
@@ -114,9 +114,8 @@ public class GameController : MonoBehaviour
         else if (Instance != null)
         {
             Destroy(gameObject);
+            return;
         }
-        // This runs for duplicate instances too, so analytics init and the reminder below may
-        // happen again whenever a scene holding another controller loads.
         GameAnalytics.Initialize();
         timeOfSurvival = 0.0f;
         previousTimeOfSurvival = 0.0f;

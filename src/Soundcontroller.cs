@@ -34,6 +34,7 @@ public class SoundController : MonoBehaviour {
 		}
 		else if(Instance != null){
 			Destroy(this.gameObject);
+			return;
 		}
 		// The source and clips are static, so every instance shares them. Each name must match an
 		// asset under a Resources folder, and Load gives null when it is absent.

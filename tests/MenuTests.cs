@@ -62,6 +62,8 @@ public class MenuTests : GameTest
         Do("click GameController.OnHelpButtonClicked");
         Assert.False(Shown("HelpImage"));
 
+        // A scene holding second controllers loads: the kept ones go on playing.
+        Do("spawn SoundController", "spawn GameController");
         var music = Game.GetComponent<AudioSource>();
         Do("click GameController.DisableOrEnable_Music");
         Assert.False(music.isPlaying);
