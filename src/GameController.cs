@@ -476,6 +476,7 @@ public class GameController : MonoBehaviour
         }
         
         timeOfSurvival = 0f;
+        deathsInARow = 0;
         
         // LevelComplited only moves forward, so replaying an earlier level never relocks later
         // ones.
