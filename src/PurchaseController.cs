@@ -391,9 +391,12 @@ public class PurchaseController : MonoBehaviour
 
         if (allLevelsComplited == true)
         {
-            SetBoolToPlayerPrefs((24).ToString(), true);
-            TaskBalls[9].isOpen = true;
-            UnknownImages[24].gameObject.SetActive(false);
+            for (int i = 24; i < numberOfBalls; i++)
+            {
+                SetBoolToPlayerPrefs(i.ToString(), true);
+                TaskBalls[i - (numberOfBalls / 2)].isOpen = true;
+                UnknownImages[i].gameObject.SetActive(false);
+            }
         }
 
     }
